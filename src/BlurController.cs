@@ -1,0 +1,57 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class BlurController : MonoBehaviour
+{
+	private CameraFilterPack_Blur_Radial_Fast blur;
+
+	[Header("Blur Range")]
+	public float min;
+
+	private float currentBlur;
+
+	public float max = 0.125f;
+
+	public float speed = 1f;
+
+	private void Awake()
+	{
+		this.blur = base.gameObject.GetComponent<CameraFilterPack_Blur_Radial_Fast>();
+	}
+
+	private IEnumerator LerpBlur(bool onOff)
+	{
+		this.currentBlur = this.blur.Intensity;
+		// The loop never changes currentBlur itself, so it ends only once Intensity already starts
+		// at or beyond the target bound.
+		while ((this.currentBlur < this.max && onOff) || (this.currentBlur > this.min && !onOff))
+		{
+			yield return new WaitForSeconds(0.0001f * this.speed);
+			if (this.currentBlur > this.max)
+			{
+				this.currentBlur = this.max;
+			}
+			else if (this.currentBlur < this.min)
+			{
+				this.currentBlur = this.min;
+			}
+			this.blur.Intensity = this.currentBlur;
+		}
+		yield return new WaitForEndOfFrame();
+		yield break;
+	}
+
+	public void BlurOn()
+	{
+		// Stops any running fade first, so an on and an off fade never run at once.
+		base.StopAllCoroutines();
+		base.StartCoroutine(this.LerpBlur(true));
+	}
+
+	public void BlurOff()
+	{
+		base.StopAllCoroutines();
+		base.StartCoroutine(this.LerpBlur(false));
+	}
+}

@@ -23,11 +23,10 @@ public class BlurController : MonoBehaviour
 	private IEnumerator LerpBlur(bool onOff)
 	{
 		this.currentBlur = this.blur.Intensity;
-		// The loop never changes currentBlur itself, so it ends only once Intensity already starts
-		// at or beyond the target bound.
 		while ((this.currentBlur < this.max && onOff) || (this.currentBlur > this.min && !onOff))
 		{
 			yield return new WaitForSeconds(0.0001f * this.speed);
+			this.currentBlur += onOff ? 0.001f : -0.001f;
 			if (this.currentBlur > this.max)
 			{
 				this.currentBlur = this.max;

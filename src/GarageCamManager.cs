@@ -36,8 +36,8 @@ public class GarageCamManager : MonoBehaviour
 		float step = 0;
 		Vector3 origin = cam.position;
 		Vector3 destiny = point.position;
-		Vector3 originRot = cam.eulerAngles;
-		Vector3 destinyRot = point.eulerAngles;
+		Quaternion originRot = cam.rotation;
+		Quaternion destinyRot = point.rotation;
 		float distance = Vector3.Distance(origin, destiny);
 		while(step < 1)
 		{
@@ -45,9 +45,7 @@ public class GarageCamManager : MonoBehaviour
 			if (step >= 1)
 				step = 1;
 			cam.position = Vector3.Lerp(origin, destiny, step);
-			// Euler angles are lerped per component, so a turn across 0/360 goes the long way
-			// round.
-			cam.eulerAngles = Vector3.Lerp(originRot, destinyRot, step);
+			cam.rotation = Quaternion.Lerp(originRot, destinyRot, step);
 			yield return new WaitForEndOfFrame();
 		}
 		yield return new WaitForEndOfFrame();

@@ -83,9 +83,7 @@ public class GarageSetter : MonoBehaviour
 		CarSelection.OnChangeCar += SetSkin;
         UpgradeManager.OnCompleteUpgrade += SetSkin;
 
-		// This removes the ad handler instead of adding it, so rewarded ads never unlock a car
-		// from this screen; only video purchases do.
-		Adman.OnGetReward -= GetUnlockReward;
+		Adman.OnGetReward += GetUnlockReward;
 		VideoPurchase.OnCompletePurchase += GetUnlockReward;
     }
 
@@ -434,6 +432,9 @@ public class GarageSetter : MonoBehaviour
 	/// </summary>
 	void GetUnlockReward()
 	{
+		if (!active)
+			return;
+
 		active = false;
 
 		ItemInfo itemInfo = CarSelection.instance.GetItemByIndex(CarSelection.instance.currentIndex);
@@ -466,6 +467,7 @@ public class GarageSetter : MonoBehaviour
 			return;
 		}
 
+		active = true;
 		GetUnlockReward();
 	}
 }

@@ -7,6 +7,6 @@ public class InGameButtons : MonoBehaviour
 	{
 		// Restores normal time so the menu does not load paused or slowed.
 		Time.timeScale = 1f;
-		SceneManager.LoadScene("MainMenu");
+		SceneManager.LoadScene("Menu");
 	}
 }

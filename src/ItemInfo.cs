@@ -29,7 +29,7 @@ public class ItemInfo : ScriptableObject
 	public string accelName = "";
 	public string accelDescription = "";
 	public enum unlockModes {
-		video,
+		videoReward,
 		softCoins,
 		hardCoins,
 		videoPurchase

@@ -13,8 +13,10 @@ public static class StageManager
 
     public static void LevelSetup(StageInfo level)
     {
-        // Cleared here so a stage started after a quick race is not treated as one.
+        // Cleared here so a stage started after a quick race is not treated as one, and so the
+        // race's end is paid again.
         isQuickRace = false;
+        GuiManager.isFinished = false;
 
         currentStage = level;
 
@@ -37,9 +39,9 @@ public static class StageManager
     {
 
         // Until the tutorial is completed, the first stage is always used. The int overload of
-        // Range excludes its upper bound, so with 5 stages the index is 0 to 3.
+        // Range excludes its upper bound, so with 5 stages the index is 0 to 4.
         if (TutorialManager.currentState == TutorialManager.states.completed)
-            currentStage = GuiManager.stages[UnityEngine.Random.Range(0, GuiManager.stages.Count - 1)];
+            currentStage = GuiManager.stages[UnityEngine.Random.Range(0, GuiManager.stages.Count)];
         else
             currentStage = GuiManager.stages[0];
         

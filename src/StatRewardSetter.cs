@@ -57,7 +57,7 @@ public class StatRewardSetter : MonoBehaviour
 	{
 		label.text = stat.ToString();
         string _name = stat.ToString().ToLower();
-        _name.Replace(_name[0].ToString(), _name[0].ToString().ToUpper());
+        _name = _name.Replace(_name[0].ToString(), _name[0].ToString().ToUpper());
         icon.sprite = Resources.Load<Sprite>("UIReferences/" + _name);
 	}
 
@@ -65,7 +65,7 @@ public class StatRewardSetter : MonoBehaviour
     {
         rewardLabel.text = stat.ToString();
         string _name = stat.ToString().ToLower();
-        _name.Replace(_name[0].ToString(), _name[0].ToString().ToUpper());
+        _name = _name.Replace(_name[0].ToString(), _name[0].ToString().ToUpper());
         rewardIcon.sprite = Resources.Load<Sprite>("UIReferences/" + _name);
 
         rewardPanel.SetActive(true);

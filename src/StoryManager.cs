@@ -83,9 +83,7 @@ public class StoryManager : MonoBehaviour
             }
         }
 
-        // Contains is a substring test, so the queue is also cleared when id is only part of
-        // idToShow.
-        if (idToShow.Contains(id))
+        if (idToShow == id)
             idToShow = string.Empty;
     }
 	

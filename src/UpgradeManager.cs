@@ -188,9 +188,9 @@ public class UpgradeManager : MonoBehaviour
 
     public int GetCurrentFinishPrice()
     {
-        // TimeSpan.Seconds is only the 0-59 seconds part, so the price runs from 1 to 3. For
-        // example, 45 seconds gives 45 / 20 + 1 = 3.
-        int _price = clock.timeLeft.Seconds / 20 + 1;
+        // One hard coin for every 20 whole seconds left, plus one. For example, 45 seconds gives
+        // 45 / 20 + 1 = 3.
+        int _price = (int)clock.timeLeft.TotalSeconds / 20 + 1;
 
         return _price;       
     }

@@ -56,9 +56,8 @@ public class WaypointSeeker : MonoBehaviour
 
 		//Get difference between car angle and compass angle
 		Vector3 angleCar = new Vector3(0,transform.eulerAngles.y,0);
-		// Raw difference of Euler yaws, not wrapped to -180..180, so 350 and 10 give 340 even
-		// though they are 20 degrees apart.
-		currentAngle = angleCar.y - compass.eulerAngles.y;
+		// Difference of Euler yaws wrapped to -180..180, so 350 and 10 are 20 degrees apart.
+		currentAngle = Mathf.DeltaAngle(compass.eulerAngles.y, angleCar.y);
 		// The car's heading is corrected toward the compass only when it is flagged out and off by
 		// more than angleRange.
 		if (Mathf.Abs(currentAngle) > angleRange && isOut)

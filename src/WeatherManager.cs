@@ -15,10 +15,10 @@ public class WeatherManager : MonoBehaviour
 
 	void OnEnable ()
 	{
-		// Random.Range with ints excludes 100, so 0..99; with probability 30, values 0..30 pass,
-		// which is 31 out of 100.
+		// Random.Range with ints excludes 100, so 0..99; with probability 30, values 0..29 pass,
+		// which is 30 out of 100.
 		int randomValue = Random.Range(0,100);
-		if (randomValue > weatherFxProbability)
+		if (randomValue >= weatherFxProbability)
 			return;
 		Debug.Log("Habrá lluvia o algo");
 

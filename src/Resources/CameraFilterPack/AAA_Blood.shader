@@ -1,0 +1,1 @@
+Shader "CameraFilterPack/AAA_Blood" { }

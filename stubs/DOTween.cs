@@ -1,0 +1,7 @@
+// Stand-in for DOTween: the game's scripts only import its namespace.
+namespace DG.Tweening
+{
+	public static class DOTween
+	{
+	}
+}

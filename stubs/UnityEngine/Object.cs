@@ -123,12 +123,13 @@ namespace UnityEngine
 			return tag == value;
 		}
 
+		/// <summary>Calls the method on every script of this object, as physics delivers its trigger messages.</summary>
 		public void SendMessage(string methodName, object value)
 		{
 			foreach (Component component in components.ToArray())
 			{
-				if (component is MonoBehaviour behaviour && behaviour.enabled)
-					Host.Call(behaviour, methodName, value);
+				if (component is MonoBehaviour && activeInHierarchy)
+					Host.Call(component, methodName, value);
 			}
 		}
 

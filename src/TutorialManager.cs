@@ -144,9 +144,6 @@ public class TutorialManager : MonoBehaviour
 
     public void BuyCar()
     {
-        // Takes back the price granted in OnEnable when the garage step began.
-        GuiManager.hardCoins -= basicCar.priceInHardCoins;
-
         maskBuyCar.SetActive(false);
         currentState = states.seasonMode;
 

@@ -59,6 +59,11 @@ public abstract class GameTest
 		return Add<Text>(name, Make(name + "Row", parent));
 	}
 
+	protected static string Shown(params GameObject[] objects)
+	{
+		return string.Concat(Array.ConvertAll(objects, o => o.activeSelf ? "1" : "0"));
+	}
+
 	protected static string Stars(List<Toggle> stars)
 	{
 		return string.Concat(stars.ConvertAll(s => s.isOn ? "*" : "-"));
@@ -81,6 +86,15 @@ public abstract class GameTest
 		popUps.hardCoinsPanel = Make("HardCoinsPopUp", null, false);
 		popUps.gasPanel = Make("GasPopUp", null, false);
 		return popUps;
+	}
+
+	/// <summary>A new scene root, as after the game is closed and opened again or a scene loads.</summary>
+	protected GameObject Restart()
+	{
+		Host.Reset();
+		GameObject root = new GameObject("Menu");
+		root.SetActive(false);
+		return root;
 	}
 
 	protected void Play()

@@ -90,6 +90,69 @@ public class GarageTests : GameTest
 		return row.transform.parent.gameObject.activeSelf;
 	}
 
+	TutorialManager Tutorial(GameObject root)
+	{
+		TutorialManager t = Add<TutorialManager>("Tutorial", root);
+		t.maskQuickRace = Make("Mask", root, false);
+		t.maskGarage = Make("Mask", root, false);
+		t.maskBuyCar = Make("Mask", root, false);
+		t.maskBack = Make("Mask", root, false);
+		t.maskSeason = Make("Mask", root, false);
+		t.mainPanel = Make("Main", root);
+		t.garagePanel = Make("Garage", root, false);
+		t.basicCarPrice = Add<Text>("Price", root);
+		t.basicCar = Item("basic");
+		t.proCar = Item("pro");
+		GameObject quickRace = Make("QuickRace", root);
+		quickRace.AddComponent<Button>();
+		t.quickRace = quickRace.AddComponent<QuickRaceSetter>();
+		t.quickRace.poleRewardPanel = Make("Pole", root, false);
+		return t;
+	}
+
+	static string Masks(TutorialManager t)
+	{
+		return Shown(t.maskQuickRace, t.maskGarage, t.maskBuyCar, t.maskBack, t.maskSeason);
+	}
+
+	// Job 22
+	[Fact]
+	public void TutorialStepsThroughItsMasks()
+	{
+		TutorialManager t = Tutorial(scene);
+		Play();
+		Assert.Equal("10000", Masks(t));
+		t.PlayQuickRace();
+		Assert.Equal((true, true), (Item("pro").unlocked, Item("pro").selected));
+		Assert.True(t.quickRace.poleRewardPanel.activeSelf);
+
+		GuiManager.hardCoins = 2;
+		GameObject menu = Restart();
+		t = Tutorial(menu);
+		BuildGarage(t.garagePanel);
+		garage.unlockHardCoins.onClick.AddListener(t.BuyCar);
+		menu.SetActive(true);
+		Host.Frame();
+		Assert.Equal(TutorialManager.states.garage, TutorialManager.currentState);
+		Assert.Equal("01100", Masks(t));
+		Assert.Equal(7, GuiManager.hardCoins);
+		t.OpenGarage();
+		Host.Run(0.7f);
+		Assert.False(t.garagePanel.activeSelf);
+		Host.Run(0.1f);
+		Assert.True(t.garagePanel.activeSelf);
+		Assert.Equal((true, false), (Item("basic").selected, Item("pro").unlocked));
+		Assert.Equal("5", t.basicCarPrice.text);
+
+		Tap(garage.unlockHardCoins);
+		Assert.True(Item("basic").unlocked);
+		Assert.Equal(2, GuiManager.hardCoins);
+		Assert.Equal("00011", Masks(t));
+		t.PlaySeason();
+		Assert.Equal(TutorialManager.states.completed, TutorialManager.currentState);
+		Assert.Equal("00000", Masks(t));
+	}
+
 	[Fact]
 	public void BrowsingMovesTheDotAndOnlyAnUnlockedCarCanBeSelected()
 	{
@@ -301,9 +364,7 @@ public class GarageTests : GameTest
 		Tap(garage.upgradeButtons[0]);
 		Tap(garage.upgradeButton);
 
-		Host.Reset();
-		GameObject root = new GameObject("Restarted");
-		root.SetActive(false);
+		GameObject root = Restart();
 		BuildGarage(root);
 		root.SetActive(true);
 		Host.Frame();

@@ -7,14 +7,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	GameObject Restart()
-	{
-		Host.Reset();
-		GameObject root = new GameObject("Menu");
-		root.SetActive(false);
-		return root;
-	}
-
 	FreeCoinsReward FreeCoins(GameObject root)
 	{
 		GameObject g = Make("FreeCoins", root);
@@ -209,70 +201,6 @@ public class MenuTests : GameTest
 	static string Look(SettingsSetter s)
 	{
 		return string.Join(" ", s.musicText.text, s.musicButton.sprite.name, s.sFxText.text, s.sFxButton.sprite.name, s.steerHandlerText.text, s.steerHandlerButton.sprite.name);
-	}
-
-	TutorialManager Tutorial(GameObject root)
-	{
-		TutorialManager t = Add<TutorialManager>("Tutorial", root);
-		t.maskQuickRace = Make("Mask", root, false);
-		t.maskGarage = Make("Mask", root, false);
-		t.maskBuyCar = Make("Mask", root, false);
-		t.maskBack = Make("Mask", root, false);
-		t.maskSeason = Make("Mask", root, false);
-		t.mainPanel = Make("Main", root);
-		t.garagePanel = Make("Garage", root, false);
-		t.basicCarPrice = Add<Text>("Price", root);
-		t.basicCar = Item("basic");
-		t.proCar = Item("pro");
-		GameObject quickRace = Make("QuickRace", root);
-		quickRace.AddComponent<Button>();
-		t.quickRace = quickRace.AddComponent<QuickRaceSetter>();
-		t.quickRace.poleRewardPanel = Make("Pole", root, false);
-		return t;
-	}
-
-	static string Shown(params GameObject[] objects)
-	{
-		return string.Concat(Array.ConvertAll(objects, o => o.activeSelf ? "1" : "0"));
-	}
-
-	static string Masks(TutorialManager t)
-	{
-		return Shown(t.maskQuickRace, t.maskGarage, t.maskBuyCar, t.maskBack, t.maskSeason);
-	}
-
-	// Job 22
-	[Fact]
-	public void TutorialStepsThroughItsMasks()
-	{
-		TutorialManager t = Tutorial(scene);
-		Play();
-		Assert.Equal("10000", Masks(t));
-		t.PlayQuickRace();
-		Assert.Equal((true, true), (Item("pro").unlocked, Item("pro").selected));
-		Assert.True(t.quickRace.poleRewardPanel.activeSelf);
-
-		GameObject menu = Restart();
-		t = Tutorial(menu);
-		menu.SetActive(true);
-		Host.Frame();
-		Assert.Equal(TutorialManager.states.garage, TutorialManager.currentState);
-		Assert.Equal("01100", Masks(t));
-		Assert.Equal(5, GuiManager.hardCoins);
-		t.OpenGarage();
-		Host.Run(0.7f);
-		Assert.False(t.garagePanel.activeSelf);
-		Host.Run(0.1f);
-		Assert.True(t.garagePanel.activeSelf);
-		Assert.Equal((true, false), (Item("basic").selected, Item("pro").unlocked));
-		Assert.Equal("5", t.basicCarPrice.text);
-
-		t.BuyCar();
-		Assert.Equal(0, GuiManager.hardCoins);
-		Assert.Equal("00011", Masks(t));
-		t.PlaySeason();
-		Assert.Equal(TutorialManager.states.completed, TutorialManager.currentState);
-		Assert.Equal("00000", Masks(t));
 	}
 
 	StoryManager.Story Story(string id, int translationId, int idPhrase)

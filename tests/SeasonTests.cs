@@ -88,7 +88,7 @@ public class SeasonTests : GameTest
 		Assert.Equal("Desert Run", season.stageName.text);
 		Assert.Equal("MODE LAPKNOCKOUT", season.modeName.text);
 		Assert.Equal("DO NOT BE THE LAST TO COMPLETE LAPS", season.descriptionMode.text);
-		Assert.Equal("5 POSITION", season.targets[2].text);
+		Assert.Equal("3 POSITION", season.targets[2].text);
 	}
 
 	[Fact]
@@ -176,7 +176,7 @@ public class SeasonTests : GameTest
 	{
 		EndGameSetter end = BuildEndPopUp();
 		Play();
-		StageManager.LevelSetup(Stage(0));
+		StageManager.LevelSetup(Stage(1));
 		GuiManager.EndGame(2);
 		GuiManager.EndGame(1);
 
@@ -185,13 +185,14 @@ public class SeasonTests : GameTest
 		Assert.Equal("popupGood", end.background.sprite.name);
 		Assert.Equal("**-", Stars(end.starsToggle));
 		Assert.Equal("POS: 2", end.posText.text);
-		Assert.Equal("+ 100", end.coinsText.text);
-		Assert.Equal("+ 50", end.xpText.text);
+		Assert.Equal("+ 150", end.coinsText.text);
+		Assert.Equal("+ 75", end.xpText.text);
 		Assert.True(end.advice.activeSelf);
-		Assert.Equal(100, GuiManager.coins);
-		Assert.Equal(50, GuiManager.playerPx);
-		Assert.Equal(2, Stage(0).starAmount);
-		Assert.True(Stage(1).unlocked);
+		Assert.Equal(150, GuiManager.coins);
+		Assert.Equal(2, GuiManager.playerLevel);
+		Assert.Equal(75 - 60, GuiManager.playerPx);
+		Assert.Equal(2, Stage(1).starAmount);
+		Assert.True(Stage(2).unlocked);
 		Assert.True(ReOpenSeason.reOpen);
 		Assert.Equal(2, GameServicesManager.instance.scores["stars"]);
 

@@ -28,12 +28,15 @@ public class BlurManager : MonoBehaviour
 
 	private IEnumerator WaitToInstance()
 	{
-		// Polls once per frame until a Player-tagged car controller exists; this throws if no
-		// Player-tagged object exists yet.
+		// Polls once per frame until a Player-tagged car controller exists.
 		while (this.cc == null)
 		{
 			yield return new WaitForEndOfFrame();
-			this.cc = GameObject.FindGameObjectWithTag("Player").GetComponent<Car_Controller>();
+			GameObject player = GameObject.FindGameObjectWithTag("Player");
+			if (player != null)
+			{
+				this.cc = player.GetComponent<Car_Controller>();
+			}
 		}
 		yield return new WaitForEndOfFrame();
 		yield break;

@@ -16,8 +16,9 @@ public class ChangeCamera : MonoBehaviour
 		base.GetComponent<Button>().onClick.AddListener(new UnityEngine.Events.UnityAction(this.Change));
 	}
 
-	private void Ondisable()
+	private void OnDisable()
 	{
+		base.GetComponent<Button>().onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.Change));
 	}
 
 	public void Init()

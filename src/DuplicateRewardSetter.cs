@@ -19,7 +19,11 @@ public class DuplicateRewardSetter : MonoBehaviour
     /// The other button in the pair; both must reach two videos before the menu loads.
     /// </summary>
     public DuplicateRewardSetter neighbour;
-    bool active;
+    bool active
+    {
+        get { return GuiManager.videoRequester == (object)this; }
+        set { GuiManager.videoRequester = value ? this : null; }
+    }
 
     [HideInInspector]
     public int amountOfVideos;

@@ -3,7 +3,11 @@ using UnityEngine.UI;
 
 public class FreeCoinsReward : MonoBehaviour
 {
-	bool active;
+	bool active
+	{
+		get { return GuiManager.videoRequester == (object)this; }
+		set { GuiManager.videoRequester = value ? this : null; }
+	}
 
 	[Header("UI References")]
 	public Button buttonVideoReward;

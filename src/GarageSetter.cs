@@ -50,7 +50,11 @@ public class GarageSetter : MonoBehaviour
 
     public ClockManager clock;
 
-	bool active;
+	bool active
+	{
+		get { return GuiManager.videoRequester == (object)this; }
+		set { GuiManager.videoRequester = value ? this : null; }
+	}
 
     void Awake()
     {

@@ -15,6 +15,11 @@ public static class GuiManager
 	public static EventHandler2Int OnEndGame;
 	public static GameModes currentGameMode = GameModes.None;
     public enum GameModes {None,Championship,QuickRace}
+	/// <summary>
+	/// Whoever asked for the rewarded ad now showing. Every reward script gets Adman's shared reward
+	/// event, and a new request takes over from one whose ad was closed before its end.
+	/// </summary>
+	public static object videoRequester;
 	public static void NotifyEndGame(int a, int b)
 	{
 		if (OnEndGame != null)

@@ -1,7 +1,11 @@
 using UnityEngine;
 public class MoreCoins : MonoBehaviour
 {
-	bool active;
+	bool active
+	{
+		get { return GuiManager.videoRequester == (object)this; }
+		set { GuiManager.videoRequester = value ? this : null; }
+	}
 
 	public int coinsRewards = 200;
 

@@ -1,7 +1,11 @@
 using UnityEngine;
 public class MoreGas : MonoBehaviour
 {
-	bool active;
+	bool active
+	{
+		get { return GuiManager.videoRequester == (object)this; }
+		set { GuiManager.videoRequester = value ? this : null; }
+	}
 
 
 

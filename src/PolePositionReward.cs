@@ -25,7 +25,11 @@ public class PolePositionReward : MonoBehaviour
 		NotifyLoadLevel();
 	}
 
-	bool active;
+	bool active
+	{
+		get { return GuiManager.videoRequester == (object)this; }
+		set { GuiManager.videoRequester = value ? this : null; }
+	}
 
 	public void ShowVideoReward ()
 	{

@@ -29,7 +29,11 @@ public class StatRewardSetter : MonoBehaviour
     /// Marks this setter as the one that requested the ad, because OnGetReward reaches every
     /// enabled setter.
     /// </summary>
-    bool active;
+    bool active
+    {
+        get { return GuiManager.videoRequester == (object)this; }
+        set { GuiManager.videoRequester = value ? this : null; }
+    }
 
 
     void Awake()

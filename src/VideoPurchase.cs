@@ -17,7 +17,11 @@ public class VideoPurchase : MonoBehaviour
 	/// The id of the purchase that asked for the ad being shown, since every instance gets the
 	/// shared reward event.
 	/// </summary>
-	static string requestedId = string.Empty;
+	static string requestedId
+	{
+		get { return GuiManager.videoRequester as string; }
+		set { GuiManager.videoRequester = value; }
+	}
 
 	Text amountText;
 

@@ -1,7 +1,8 @@
 // Stand-ins for the outside services the game calls: Adman (rewarded ads), AnalyticsManager,
 // GameServicesManager (sign-in games service) and NotificationsManager (the device's local
 // notifications). Each logs what it is asked and keeps it for the host to read; the ad stand-in
-// always has an ad ready and reports every shown ad as watched to the end.
+// always has an ad ready and reports every shown ad as watched to the end, unless a test has it
+// close them early.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,6 +16,9 @@ public class Adman
 	/// <summary>How many rewarded ads were shown.</summary>
 	public int shown;
 
+	/// <summary>Set by a test: the ads shown are closed before their end and pay no reward.</summary>
+	public bool closeEarly;
+
 	public bool CheckRewardedAdIsReady()
 	{
 		return true;
@@ -23,6 +27,11 @@ public class Adman
 	public void ShowRewardedAd()
 	{
 		shown++;
+		if (closeEarly)
+		{
+			Debug.Log("Adman: rewarded ad closed before its end");
+			return;
+		}
 		Debug.Log("Adman: rewarded ad watched");
 		OnGetReward?.Invoke();
 	}

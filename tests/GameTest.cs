@@ -26,6 +26,7 @@ public abstract class GameTest
 		ReOpenSeason.reOpen = false;
 		StoryManager.idToShow = string.Empty;
 		NotificationsManager.scheduled.Clear();
+		Adman.instance.closeEarly = false;
 		AnalyticsManager.instance.events.Clear();
 		GameServicesManager.instance.achievements.Clear();
 		scene = new GameObject("Scene");

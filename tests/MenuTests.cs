@@ -57,6 +57,13 @@ public class MenuTests : GameTest
 		Tap(free.buttonVideoReward);
 		Assert.Equal(300, GuiManager.coins);
 		Assert.Equal("200 COINS", free.coinsGetText.text);
+
+		MoreCoins more = Add<MoreCoins>("MoreCoins", menu);
+		Adman.instance.closeEarly = true;
+		Tap(free.buttonVideoReward);
+		Adman.instance.closeEarly = false;
+		more.ButtonVideoReward();
+		Assert.Equal(500, GuiManager.coins);
 	}
 
 	// Job 17

@@ -53,6 +53,11 @@ public class RaceTests : GameTest
 		change.Init();
 		Assert.Equal(PlayerCamera.CameraMode.FirstPerson, pc.cameraMode);
 		Assert.True(hand.activeSelf);
+
+		change.gameObject.SetActive(false);
+		change.gameObject.SetActive(true);
+		Tap(change);
+		Assert.Equal(PlayerCamera.CameraMode.Chase, pc.cameraMode);
 	}
 
 	[Fact]
@@ -60,10 +65,11 @@ public class RaceTests : GameTest
 	{
 		CameraFilterPack_Blur_Radial_Fast blur = Add<CameraFilterPack_Blur_Radial_Fast>("Camera");
 		blur.gameObject.AddComponent<BlurManager>();
+		Play();
 		Car_Controller car = Add<Car_Controller>("Car");
 		car.tag = "Player";
 		car.currentSpeed = 100f;
-		Play();
+		Host.Frame();
 		BlurManager.OnBlur();
 		Host.Run(0.05f);
 		Assert.InRange(blur.Intensity, 0.0005f, 0.0145f);
@@ -117,7 +123,7 @@ public class RaceTests : GameTest
 		Host.Run(4.9f);
 		Assert.Equal(0.05f, filter.Distortion);
 		float peak = 0f;
-		for (int i = 0; i < 1050; i++)
+		for (int i = 0; i < 1050 && (peak <= 0.0501f || filter.Distortion > 0.0501f); i++)
 		{
 			Host.Frame();
 			peak = Math.Max(peak, filter.Distortion);

@@ -115,7 +115,6 @@ public class GarageTests : GameTest
 		return Shown(t.maskQuickRace, t.maskGarage, t.maskBuyCar, t.maskBack, t.maskSeason);
 	}
 
-	// Job 22
 	[Fact]
 	public void TutorialStepsThroughItsMasks()
 	{
@@ -248,7 +247,7 @@ public class GarageTests : GameTest
 		Assert.True(Item("basic").unlocked);
 	}
 
-	// Issue 6 mend 2: the unlock ad pays out, ads asked for by other screens do not.
+	// The unlock ad pays out, ads asked for by other screens do not.
 	[Fact]
 	public void OneRewardedVideoUnlocksTheCarButOtherScreensAdsDoNot()
 	{
@@ -330,7 +329,7 @@ public class GarageTests : GameTest
 		Assert.False(Shown(garage.timeTexts[0]));
 	}
 
-	// Issue 6 mend 7: the finish price counts every second left, 1800 s costing 90.
+	// The finish price counts every second left, 1800 s costing 90.
 	[Fact]
 	public void TappingTheRunningStatFinishesItWithHardCoins()
 	{

@@ -24,7 +24,6 @@ public class MenuTests : GameTest
 		return f;
 	}
 
-	// Job 16
 	[Fact]
 	public void FreeCoinsClaimWaitsAnHourAndVideoPays()
 	{
@@ -66,7 +65,6 @@ public class MenuTests : GameTest
 		Assert.Equal(500, GuiManager.coins);
 	}
 
-	// Job 17
 	[Fact]
 	public void ShopBuysHardCoinsWithCoins()
 	{
@@ -93,7 +91,6 @@ public class MenuTests : GameTest
 		Assert.Equal((200, 10), (GuiManager.coins, GuiManager.hardCoins));
 	}
 
-	// Job 18
 	[Fact]
 	public void MoreCoinsAndGasPayOnlyForTheirOwnVideo()
 	{
@@ -111,7 +108,6 @@ public class MenuTests : GameTest
 		Assert.False(gas.gameObject.activeSelf);
 	}
 
-	// Job 19
 	[Fact]
 	public void CoinsPanelsOpenOnCall()
 	{
@@ -126,7 +122,6 @@ public class MenuTests : GameTest
 		Assert.True(panels.hardCoinsPopUp.activeSelf);
 	}
 
-	// Job 20, mend 8
 	[Fact]
 	public void SpeedBoostByVideoReachesTheRaceCar()
 	{
@@ -170,7 +165,6 @@ public class MenuTests : GameTest
 		return button;
 	}
 
-	// Job 21
 	[Fact]
 	public void SettingsFlipAndMuteToMatch()
 	{
@@ -218,7 +212,6 @@ public class MenuTests : GameTest
 		return new StoryManager.Story { id = id, panel = panel, labelText = label, translationId = translationId };
 	}
 
-	// Job 23, mend 12
 	[Fact]
 	public void StoriesShowOnceWithTheirSentences()
 	{
@@ -271,7 +264,6 @@ public class MenuTests : GameTest
 		return string.Concat(Array.ConvertAll(new[] { c.tiltBtn, c.touchBtn, c.normalBtn }, b => b.GetComponent<Image>().sprite?.name ?? "-")) + Shown(c.tilt, c.touch, c.normal);
 	}
 
-	// Job 24
 	[Fact]
 	public void ControlChoiceIsSavedAndRestored()
 	{
@@ -307,7 +299,6 @@ public class MenuTests : GameTest
 		Host.Run(2.1f);
 	}
 
-	// Job 25
 	[Fact]
 	public void VersionNotesShowOnceAVersion()
 	{
@@ -333,7 +324,6 @@ public class MenuTests : GameTest
 		Assert.Equal("Version 1.1 News", v.versionTitle.text);
 	}
 
-	// Job 26
 	[Fact]
 	public void LinkButtonOpensItsUrl()
 	{
@@ -345,7 +335,6 @@ public class MenuTests : GameTest
 		Assert.Equal("https://example.com/privacy", Application.openedURL);
 	}
 
-	// Job 27
 	[Fact]
 	public void FinderFindsEnabledObjectsById()
 	{
@@ -358,7 +347,6 @@ public class MenuTests : GameTest
 		Assert.Null(GoFinder.Search("hidden"));
 	}
 
-	// Job 28
 	[Fact]
 	public void CheatsGrantCoins()
 	{

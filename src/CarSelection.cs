@@ -99,9 +99,7 @@ public class CarSelection : MonoBehaviour
 	}
 	public ItemInfo GetCurrentItem()
 	{
-		ItemInfo item = null;
-		item = GetItemByIndex(currentIndex);
-		return item;
+		return GetItemByIndex(currentIndex);
 	}
 	/// <summary>
 	/// Matches a car object's name to ItemInfo.key and returns null when no item has that key.

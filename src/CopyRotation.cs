@@ -7,7 +7,6 @@ public class CopyRotation : MonoBehaviour
 	private void Update()
 	{
 		// X is always forced to -90, and only Y and Z follow the wheel.
-		Vector3 eulerAngles = new Vector3(-90f, this.wheel.transform.eulerAngles.y, this.wheel.transform.eulerAngles.z);
-		base.gameObject.transform.eulerAngles = eulerAngles;
+		base.gameObject.transform.eulerAngles = new Vector3(-90f, this.wheel.transform.eulerAngles.y, this.wheel.transform.eulerAngles.z);
 	}
 }

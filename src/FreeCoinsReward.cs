@@ -32,7 +32,7 @@ public class FreeCoinsReward : MonoBehaviour
 	/// </summary>
 	public bool waiting
 	{
-		get { return SerializationManager.ReadFileBool ("FreeCoinsReward_waiting", false);; }
+		get { return SerializationManager.ReadFileBool ("FreeCoinsReward_waiting", false); }
 		set { SerializationManager.SaveFile ("FreeCoinsReward_waiting", value); }
 	}
 

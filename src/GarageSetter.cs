@@ -128,8 +128,8 @@ public class GarageSetter : MonoBehaviour
 
 		if (!itemInfo.unlocked)
 		{
-			priceInCoins.text = (itemInfo.priceInCoins).ToString();
-			priceInHardCoins.text = (itemInfo.priceInHardCoins).ToString();
+			priceInCoins.text = itemInfo.priceInCoins.ToString();
+			priceInHardCoins.text = itemInfo.priceInHardCoins.ToString();
 			videoPurchase.maxAmount = itemInfo.priceInVideos;
 			videoPurchase.SetSkin(priceInVideos);
 
@@ -221,18 +221,18 @@ public class GarageSetter : MonoBehaviour
 					// Stats are drawn as a share of 600: a speed of 150 fills a quarter of the
 					// bar.
 					barStatsBase [t].fillAmount = (float)itemInfo.speed / 600;
-					barStatsUpgrade [t].fillAmount = (float)(itemInfo.GetCurrentSpeed()) / 600;
-					barStatsLimit [t].value = (float)(itemInfo.GetTotalSpeed()) / 600;
+					barStatsUpgrade [t].fillAmount = (float)itemInfo.GetCurrentSpeed() / 600;
+					barStatsLimit [t].value = (float)itemInfo.GetTotalSpeed() / 600;
 					break;
 				case 1:
 					barStatsBase [t].fillAmount = (float)itemInfo.brakes / 600;
-					barStatsUpgrade [t].fillAmount = (float)(itemInfo.GetCurrentBrakes()) / 600;
-					barStatsLimit [t].value = (float)(itemInfo.GetTotalBrakes()) / 600;
+					barStatsUpgrade [t].fillAmount = (float)itemInfo.GetCurrentBrakes() / 600;
+					barStatsLimit [t].value = (float)itemInfo.GetTotalBrakes() / 600;
 					break;
 				case 2:
 					barStatsBase [t].fillAmount = (float)itemInfo.accel / 600;
-					barStatsUpgrade [t].fillAmount = (float)(itemInfo.GetCurrentAccel()) / 600;
-					barStatsLimit [t].value = (float)(itemInfo.GetTotalAccel()) / 600;
+					barStatsUpgrade [t].fillAmount = (float)itemInfo.GetCurrentAccel() / 600;
+					barStatsLimit [t].value = (float)itemInfo.GetTotalAccel() / 600;
 					break;
 			}
 		}

@@ -29,6 +29,6 @@ public class GasBarSetter : MonoBehaviour
     void SetValue()
     {
         // A maximum of zero would divide by zero and give an undefined fill.
-        myImg.fillAmount = (float)GuiManager.gasAmount / (float)GuiManager.maxGasAmount;
+        myImg.fillAmount = (float)GuiManager.gasAmount / GuiManager.maxGasAmount;
     }
 }

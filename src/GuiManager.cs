@@ -68,8 +68,7 @@ public static class GuiManager
 		{
 			// Every read and write goes through SerializationManager, so coins += n does one read
 			// and one write.
-			int readCoins = SerializationManager.ReadFileInt("coins", 0); ;
-			return readCoins;
+			return SerializationManager.ReadFileInt("coins", 0);
 		}
 		set
 		{
@@ -81,8 +80,7 @@ public static class GuiManager
 	{
 		get
 		{
-			int readHardCoins = SerializationManager.ReadFileInt("hardCoins", 0);
-			return readHardCoins;
+			return SerializationManager.ReadFileInt("hardCoins", 0);
 		}
 		set
 		{
@@ -95,8 +93,7 @@ public static class GuiManager
 		get
 		{
 			// With no saved value, the player starts with a full tank.
-			int readgasAmount = SerializationManager.ReadFileInt("gasAmount", maxGasAmount); ;
-			return readgasAmount;
+			return SerializationManager.ReadFileInt("gasAmount", maxGasAmount);
 		}
 		set
 		{
@@ -111,8 +108,7 @@ public static class GuiManager
     {
         get
         {
-            int readPlayerLevel = SerializationManager.ReadFileInt("playerLevel", 1); ;
-            return readPlayerLevel;
+            return SerializationManager.ReadFileInt("playerLevel", 1);
         }
         set
         {
@@ -124,8 +120,7 @@ public static class GuiManager
     {
         get
         {
-            int readPlayerPx = SerializationManager.ReadFileInt("playerPx", 0); ;
-            return readPlayerPx;
+            return SerializationManager.ReadFileInt("playerPx", 0);
         }
         set
         {
@@ -151,10 +146,8 @@ public static class GuiManager
     }
     public static int CalculateRequirePx()
     {
-        int calc = playerLevel + 1;
-        float calcF = Mathf.Log10(calc) * calc * 100;
-        int result = System.Convert.ToInt32(calcF);
-        return result;
+        int level = playerLevel + 1;
+        return System.Convert.ToInt32(Mathf.Log10(level) * level * 100);
     }
     /// <summary>
     /// Requirement is level × log10(level) × 100, rounded; for example, level 2 needs 60 and level
@@ -162,9 +155,7 @@ public static class GuiManager
     /// </summary>
     public static int CalculateRequirePx(int level)
     {
-        float calcF = Mathf.Log10(level) * level * 100;
-        int result = System.Convert.ToInt32(calcF);
-        return result;
+        return System.Convert.ToInt32(Mathf.Log10(level) * level * 100);
     }
 	static List<ItemInfo> itemsR;
 	/// <summary>

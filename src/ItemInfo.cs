@@ -37,28 +37,28 @@ public class ItemInfo : ScriptableObject
 
 	public int speedLevel
 	{
-		get { return SerializationManager.ReadFileInt ("speedUpgrade_"+id, 0);; }
+		get { return SerializationManager.ReadFileInt ("speedUpgrade_"+id, 0); }
 		set { SerializationManager.SaveFile ("speedUpgrade_"+id, value); }
 	}
 	public int brakesLevel
 	{
-		get { return SerializationManager.ReadFileInt ("brakesUpgrade_"+id, 0);; }
+		get { return SerializationManager.ReadFileInt ("brakesUpgrade_"+id, 0); }
 		set { SerializationManager.SaveFile ("brakesUpgrade_"+id, value); }
 	}
 	public int accelLevel
 	{
-		get { return SerializationManager.ReadFileInt ("accelUpgrade_"+id, 0);; }
+		get { return SerializationManager.ReadFileInt ("accelUpgrade_"+id, 0); }
 		set { SerializationManager.SaveFile ("accelUpgrade_"+id, value); }
 	}
 	public bool unlocked
 	{
 		// A car selected at start counts as unlocked even if unlockedAtStart is false.
-		get { return SerializationManager.ReadFileBool ("unlocked_"+id, unlockedAtStart || selectedAtStart);; }
+		get { return SerializationManager.ReadFileBool ("unlocked_"+id, unlockedAtStart || selectedAtStart); }
 		set { SerializationManager.SaveFile ("unlocked_"+id, value); }
 	}
 	public bool selected
 	{
-		get { return SerializationManager.ReadFileBool ("selected_"+id, selectedAtStart);; }
+		get { return SerializationManager.ReadFileBool ("selected_"+id, selectedAtStart); }
 		set { SerializationManager.SaveFile ("selected_"+id, value); }
 	}
 
@@ -124,52 +124,43 @@ public class ItemInfo : ScriptableObject
 	}
 	public int GetUpgradeSpeed ()
 	{
-		int amount = CalculateUpgrade(speedLevel);
-		return amount;
+		return CalculateUpgrade(speedLevel);
 	}
 	public int GetUpgradeBrakes ()
 	{
-		int amount = CalculateUpgrade(brakesLevel);
-		return amount;
+		return CalculateUpgrade(brakesLevel);
 	}
 	public int GetUpgradeAccel ()
 	{
-		int amount = CalculateUpgrade(accelLevel);
-		return amount;
+		return CalculateUpgrade(accelLevel);
 	}
 
 	public int GetCurrentSpeed ()
 	{
-		int amount = speed + GetUpgradeSpeed();
-		return amount;
+		return speed + GetUpgradeSpeed();
 	}
 	public int GetCurrentBrakes ()
 	{
-		int amount = brakes + GetUpgradeBrakes();
-		return amount;
+		return brakes + GetUpgradeBrakes();
 	}
 	public int GetCurrentAccel ()
 	{
-		int amount = accel + GetUpgradeAccel();
-		return amount;
+		return accel + GetUpgradeAccel();
 	}
 
 	public int GetTotalSpeed ()
 	{
 		// Passing Count, which is 11, is beyond the last index, so this returns the fully upgraded
 		// value, base plus 275.
-		int amount = speed + CalculateUpgrade(upgradeTable.Count);
-		return amount;
+		return speed + CalculateUpgrade(upgradeTable.Count);
 	}
 	public int GetTotalBrakes ()
 	{
-		int amount = brakes + CalculateUpgrade(upgradeTable.Count);
-		return amount;
+		return brakes + CalculateUpgrade(upgradeTable.Count);
 	}
 	public int GetTotalAccel ()
 	{
-		int amount = accel + CalculateUpgrade(upgradeTable.Count);
-		return amount;
+		return accel + CalculateUpgrade(upgradeTable.Count);
 	}
 
 }

@@ -29,6 +29,6 @@ public class PlayerPxBarSetter : MonoBehaviour
     void SetValue()
     {
         // If the required amount is zero the fill is undefined.
-        myImg.fillAmount = (float)GuiManager.playerPx / (float)GuiManager.CalculateRequirePx();
+        myImg.fillAmount = (float)GuiManager.playerPx / GuiManager.CalculateRequirePx();
     }
 }

@@ -45,8 +45,6 @@ public static class StageManager
         else
             currentStage = GuiManager.stages[0];
         
-        string _sceneName = currentStage.sceneName;
-
         // Quick race settings are fixed at one Circuit lap against seven opponents, whatever the
         // stage's own values are.
         isQuickRace = true;
@@ -63,7 +61,7 @@ public static class StageManager
         AnalyticsManager.instance.SendEvent("Play", "Quick Race");
 
         // Only prepares the settings. The caller loads the returned scene.
-        return _sceneName;
+        return currentStage.sceneName;
     }
 	
 }

@@ -17,7 +17,6 @@ public class TurnNeck : MonoBehaviour
 		// The front left wheel steer angle is limited to plus or minus 25 degrees and is used as
 		// the neck's Y angle.
 		float x = Mathf.Clamp(this.mc.FL_WheelCollider.steerAngle, -this.maxTurn, this.maxTurn);
-		Vector3 localEulerAngles = new Vector3(base.transform.localEulerAngles.x, x, base.transform.localEulerAngles.z);
-		base.transform.localEulerAngles = localEulerAngles;
+		base.transform.localEulerAngles = new Vector3(base.transform.localEulerAngles.x, x, base.transform.localEulerAngles.z);
 	}
 }

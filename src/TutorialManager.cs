@@ -43,7 +43,7 @@ public class TutorialManager : MonoBehaviour
         set
         {
             // The old value is read before saving, so the event fires only on an actual change.
-            bool fireEvent = (int)currentState != (int)value;
+            bool fireEvent = currentState != value;
 
             SerializationManager.SaveFile("tutorial_currentState", (int)value);
 

@@ -190,9 +190,7 @@ public class UpgradeManager : MonoBehaviour
     {
         // One hard coin for every 20 whole seconds left, plus one. For example, 45 seconds gives
         // 45 / 20 + 1 = 3.
-        int _price = (int)clock.timeLeft.TotalSeconds / 20 + 1;
-
-        return _price;       
+        return (int)clock.timeLeft.TotalSeconds / 20 + 1;
     }
 
     public void FinishUpgrade()

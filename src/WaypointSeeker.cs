@@ -23,7 +23,7 @@ public class WaypointSeeker : MonoBehaviour
 	}
 	public static bool isEnabled
 	{
-		get { return SerializationManager.ReadFileBool ("isEnabled", true);; }
+		get { return SerializationManager.ReadFileBool ("isEnabled", true); }
 		set { SerializationManager.SaveFile ("isEnabled", value); NotifyChangeMode(); }
 	}
 	void Awake ()

@@ -63,8 +63,8 @@ public class EndGameSetter : MonoBehaviour
 
         if (!StageManager.isQuickRace)
         {
-            // Stage rewards are only displayed here; they are paid only if zero stars earn
-            // nothing.
+            // Stage rewards are only displayed here; StageInfo.CompleteLevel pays them, and zero
+            // stars earn nothing.
             coinsText.text = "+ " + (stars >= 1 ? StageManager.currentStage.coinsReward : 0);
             xpText.text = "+ " + (stars >= 1 ? StageManager.currentStage.pxReward : 0);
         }

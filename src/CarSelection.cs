@@ -53,7 +53,7 @@ public class CarSelection : MonoBehaviour
 	{
 		OnChangeCar += ChangeCar;
 		// Starts on the car that is saved as selected, or on index 0 when none matches.
-		currentIndex = GetIdexByItem(GuiManager.GetSelectedItem());
+		currentIndex = GetIndexByItem(GuiManager.GetSelectedItem());
 		// Raised by hand because the setter stays silent when the index is unchanged, and the view
 		// must refresh anyway.
 		NotifyChangeCar();
@@ -63,7 +63,7 @@ public class CarSelection : MonoBehaviour
 	{
 		// Resets the preview to the saved car on close, so a browsed but unselected car is not
 		// left showing.
-		currentIndex = GetIdexByItem(GuiManager.GetSelectedItem());
+		currentIndex = GetIndexByItem(GuiManager.GetSelectedItem());
 		NotifyChangeCar();
 		OnChangeCar -= ChangeCar;
 	}
@@ -121,7 +121,7 @@ public class CarSelection : MonoBehaviour
 	/// <summary>
 	/// Returns 0 for an unknown key, so an unmatched item silently shows the first car.
 	/// </summary>
-	public int GetIdexByItem(ItemInfo item)
+	public int GetIndexByItem(ItemInfo item)
 	{
 		int index = 0;
 		

@@ -5,7 +5,7 @@ using RGSK;
 
 public class ChasixShake : MonoBehaviour
 {
-	private Car_Controller mc;
+	private Car_Controller cc;
 
 	private PlayerCamera pc;
 
@@ -15,7 +15,7 @@ public class ChasixShake : MonoBehaviour
 
 	private void Awake()
 	{
-		this.mc = base.transform.root.gameObject.GetComponent<Car_Controller>();
+		this.cc = base.transform.root.gameObject.GetComponent<Car_Controller>();
 	}
 
 	private void Start()
@@ -37,7 +37,7 @@ public class ChasixShake : MonoBehaviour
 			{
 				// Faster cars shake faster: at speed 20 each bounce takes about half a second. A
 				// stopped or reversing car uses a fixed rate of 5.
-				step += Time.deltaTime * ((this.mc.currentSpeed <= 0f) ? 5f : (this.mc.currentSpeed * 0.1f));
+				step += Time.deltaTime * ((this.cc.currentSpeed <= 0f) ? 5f : (this.cc.currentSpeed * 0.1f));
 				if (step >= 1f)
 				{
 					step = 1f;

@@ -117,7 +117,7 @@ public class GarageSetter : MonoBehaviour
 
         carName.text = itemInfo.itemName;
         // The index is shown 1-based, for example "3/8" for the third of eight cars.
-        carIndex.text = (CarSelection.instance.GetIdexByItem(itemInfo) + 1) + "/" + CarSelection.instance.cars.Count;
+        carIndex.text = (CarSelection.instance.GetIndexByItem(itemInfo) + 1) + "/" + CarSelection.instance.cars.Count;
 
 		unlockCoins.transform.parent.gameObject.SetActive(!itemInfo.unlocked);
 

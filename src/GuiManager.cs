@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 public static class GuiManager
 {
 	public delegate void EventHandler();
-	public delegate void EventHandler2Int(int a, int b);
+	public delegate void EventHandler2Int(int pos, int stars);
 	public delegate void EventHandlerInt(int i);
 	public static EventHandler OnChangeCoins;
 	public static EventHandler OnChangeHardCoins;
@@ -20,11 +20,11 @@ public static class GuiManager
 	/// event, and a new request takes over from one whose ad was closed before its end.
 	/// </summary>
 	public static object videoRequester;
-	public static void NotifyEndGame(int a, int b)
+	public static void NotifyEndGame(int pos, int stars)
 	{
 		if (OnEndGame != null)
 		{
-			OnEndGame(a, b);
+			OnEndGame(pos, stars);
 		}
 	}
 	public static void NotifyChangeCoins()

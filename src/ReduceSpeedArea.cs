@@ -3,7 +3,7 @@ using RGSK;
 
 public class ReduceSpeedArea : MonoBehaviour
 {
-	private Car_Controller mc;
+	private Car_Controller cc;
 
 	/// <summary>
 	/// -1 means no zone; zero or below disables slowing.
@@ -12,7 +12,7 @@ public class ReduceSpeedArea : MonoBehaviour
 
 	private void Start()
 	{
-		this.mc = base.transform.root.gameObject.GetComponent<Car_Controller>();
+		this.cc = base.transform.root.gameObject.GetComponent<Car_Controller>();
 	}
 
 	private void Update()
@@ -46,9 +46,9 @@ public class ReduceSpeedArea : MonoBehaviour
 			return;
 		}
 		// With 20 percent and a top speed of 200 the brake engages above 160.
-		if (this.mc.currentSpeed > this.mc.topSpeed * ((100f - this.currentPercentage) / 100f))
+		if (this.cc.currentSpeed > this.cc.topSpeed * ((100f - this.currentPercentage) / 100f))
 		{
-			this.mc.brakeInput = 1f;
+			this.cc.brakeInput = 1f;
 		}
 	}
 }

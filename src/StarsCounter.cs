@@ -9,11 +9,11 @@ public static class StarsCounter
     {
         get
         {
-            int lastAmount = 0;
+            int amount = 0;
             foreach (StageInfo stage in GuiManager.stages)
-                lastAmount += stage.starAmount;
+                amount += stage.starAmount;
 
-            return lastAmount;
+            return amount;
         }
 
         private set
